@@ -1,0 +1,11 @@
+namespace Dordenor.Video.Agreements.Messages
+{
+    using global::Dordenor.Common;
+
+    /// <summary>
+    /// Результат удаления значения пользователя
+    /// </summary>
+    public class DeleteUserAgreementResponse : ServiceResponse
+    {
+    }
+}
