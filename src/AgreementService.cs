@@ -136,10 +136,10 @@ namespace Dordenor.Video.Agreements
             using (SqliteConnection connection = Open())
             using (SqliteTransaction transaction = connection.BeginTransaction())
             {
+                string exists = "SELECT COUNT(*) FROM AgreementDefinitions WHERE Id = $id";
                 List<int> missing = new List<int>();
                 foreach (UserAgreementToSet agreement in agreements)
                 {
-                    string exists = "SELECT COUNT(*) FROM AgreementDefinitions WHERE Id = $id";
                     if ((long)Command(connection, exists, ("$id", agreement.AgreementDefinitionId)).ExecuteScalar() == 0)
                     {
                         missing.Add(agreement.AgreementDefinitionId);
